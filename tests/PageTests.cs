@@ -74,6 +74,11 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
         {
             _tarayici.Ac();
             _tarayici.Gonder("txtAdi", _ad, "txtSoyadi", "Veli", "txtYas", "20", "btnKaydet", "Kaydet");
+            return Sec();
+        }
+
+        Tarayici Sec()
+        {
             var id = Regex.Match(_tarayici.Sayfa, "value=\"(\\d+)\">" + _ad).Groups[1].Value;
             _tarayici.Gonder("__EVENTTARGET", "lbxOgrenciler", "lbxOgrenciler", id);
             return _tarayici;
@@ -152,8 +157,7 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
         public void Yeni_ve_Iptal_formu_bosaltir()
         {
             FormBos(Secili().Gonder("btnIptal", "İptal"));
-            _tarayici.Gonder("__EVENTTARGET", "lbxOgrenciler", "lbxOgrenciler", Regex.Match(_tarayici.Sayfa, "value=\"(\\d+)\">" + _ad).Groups[1].Value);
-            FormBos(_tarayici.Gonder("btnYeni", "Yeni"));
+            FormBos(Sec().Gonder("btnYeni", "Yeni"));
         }
     }
 }
