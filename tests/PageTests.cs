@@ -70,10 +70,15 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
         readonly string _ad = "Ad" + Guid.NewGuid().ToString("N").Substring(0, 10);
         readonly Tarayici _tarayici = new Tarayici();
 
-        Tarayici Secili()
+        string Ekle()
         {
             _tarayici.Ac();
-            _tarayici.Gonder("txtAdi", _ad, "txtSoyadi", "Veli", "txtYas", "20", "btnKaydet", "Kaydet");
+            return _tarayici.Gonder("txtAdi", _ad, "txtSoyadi", "Veli", "txtYas", "20", "btnKaydet", "Kaydet");
+        }
+
+        Tarayici Secili()
+        {
+            Ekle();
             return Sec();
         }
 
@@ -110,8 +115,7 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
         [Fact]
         public void Kaydet_yeni_ogrenciyi_ekler_sayi_olmayan_yasta_hata_verir()
         {
-            _tarayici.Ac();
-            var sayfa = _tarayici.Gonder("txtAdi", _ad, "txtSoyadi", "Veli", "txtYas", "20", "btnKaydet", "Kaydet");
+            var sayfa = Ekle();
             Assert.Contains("İşleminiz Başarılı Bir Şekilde Eklenmiştir", sayfa);
             Assert.Contains(">" + _ad + " Veli - 20</option>", sayfa);
 
