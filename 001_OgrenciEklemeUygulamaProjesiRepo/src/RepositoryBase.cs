@@ -81,6 +81,7 @@ namespace OgrenciEklemeUygulamaProjesi.Repository
         public void Kaydet()
         {
             Context.SaveChanges();
+            Context.Dispose();
             _Context = null;          
         }
 

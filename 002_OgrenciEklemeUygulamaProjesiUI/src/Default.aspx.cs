@@ -48,6 +48,12 @@ namespace OgrenciEklemeUygulamaProjesi.UI
                      
         }
 
+        // The request's context is released once the page is done with it.
+        protected void Page_Unload(object sender, EventArgs e)
+        {
+            _ogrenciRepository.Context.Dispose();
+        }
+
         //-----------------Dönüşsüz metotlar-----------------
         public void OgrenciListele()
         {
