@@ -8,7 +8,7 @@ port=${PORT:-8080}
 fcgi=${FCGI_PORT:-$((port + 1))}
 run=$(mktemp -d)
 mkdir -p "$web/App_Data"
-[ -f "$web/App_Data/Ogrenci.db" ] || sqlite3 "$web/App_Data/Ogrenci.db" < "$here/003_OgrenciEklemeUygulamaProjesiORM/schema.sql"
+[ -f "$web/App_Data/Ogrenci.db" ] || sqlite3 "$web/App_Data/Ogrenci.db" < "$here/OgrenciEklemeUygulamaProjesi.ORM/schema.sql"
 cat > "$run/nginx.conf" <<CONF
 pid $run/nginx.pid;
 error_log stderr;

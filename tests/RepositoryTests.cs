@@ -17,7 +17,7 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
             var db = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "repository-test.db");
             File.Delete(db);
             using (var baglanti = new SQLiteConnection("data source=" + db))
-            using (var komut = new SQLiteCommand(File.ReadAllText(Path.Combine(Site.Kok, "003_OgrenciEklemeUygulamaProjesiORM/schema.sql")), baglanti))
+            using (var komut = new SQLiteCommand(File.ReadAllText(Path.Combine(Site.Kok, "OgrenciEklemeUygulamaProjesi.ORM/schema.sql")), baglanti))
             {
                 baglanti.Open();
                 komut.ExecuteNonQuery();
