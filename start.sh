@@ -3,7 +3,7 @@
 # on 127.0.0.1:$FCGI_PORT behind nginx, in the foreground; stopping it stops both.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-web=$here/002_OgrenciEklemeUygulamaProjesiUI/src
+web=$here/OgrenciEklemeUygulamaProjesi.UI
 port=${PORT:-8080}
 fcgi=${FCGI_PORT:-$((port + 1))}
 run=$(mktemp -d)

@@ -101,7 +101,7 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
         public void Sayfa_aktif_ogrencileri_ad_soyad_yas_olarak_ID_ile_listeler()
         {
             long id;
-            using (var baglanti = new SQLiteConnection("data source=" + Path.Combine(Site.Kok, "002_OgrenciEklemeUygulamaProjesiUI/src/App_Data/Ogrenci.db")))
+            using (var baglanti = new SQLiteConnection("data source=" + Path.Combine(Site.Kok, "OgrenciEklemeUygulamaProjesi.UI/App_Data/Ogrenci.db")))
             using (var komut = new SQLiteCommand("INSERT INTO Ogrencis (Ad, Soyad, Yas, AktifMi) VALUES (@ad, 'Veli', 30, 1); SELECT last_insert_rowid();", baglanti))
             {
                 baglanti.Open();
