@@ -17,13 +17,14 @@ namespace OgrenciEklemeUygulamaProjesi.Tests
     public class Site : IDisposable
     {
         public static readonly string Kok = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-        public const string Adres = "http://127.0.0.1:18080/";
+        const string Port = "18080";
+        public const string Adres = "http://127.0.0.1:" + Port + "/";
         readonly Process _start;
 
         public Site()
         {
             var bilgi = new ProcessStartInfo("bash", Path.Combine(Kok, "start.sh")) { UseShellExecute = false };
-            bilgi.EnvironmentVariables["PORT"] = "18080";
+            bilgi.EnvironmentVariables["PORT"] = Port;
             _start = Process.Start(bilgi);
             for (var i = 0; i < 120; i++)
             {
